@@ -148,8 +148,8 @@ namespace Example
                 lines.Add(panel.Replace(" UI", "").ToLowerInvariant() + " panel" + PanelText(panel));
             if (Scenes.Find("Exit UI").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash("Base Layer.ExitUIFadeInOut"))
                 lines.Add("exit notice: press again to quit");
-            foreach (string shown in new[] { "Self Ad", "Remove Ads Button" }.Where(Shown))
-                lines.Add(shown.ToLowerInvariant());
+            if (Shown("Self Ad"))
+                lines.Add("self-ad panel");
             foreach (GameObject dot in Children(Scenes.Find("Dot Manager")).Where(d => d.activeSelf))
                 lines.Add("dot: " + dot.name + string.Concat(Parts(dot)));
             Transform player = Scenes.Find("Player").transform;
@@ -172,6 +172,8 @@ namespace Example
         {
             switch (panel)
             {
+                case "Title UI":
+                    return Shown("Remove Ads Button") ? ": remove-ads button" : "";
                 case "Play UI":
                     return $": {Text("Survival Time Text")} s; {Text("Phase Number Text")} {Text("Phase Name Text")}";
                 case "Result UI":
