@@ -11,7 +11,7 @@ using Xunit;
 public abstract class SceneTest
 {
     /// <summary>A new launch of the program, up to GameScene. Fresh: as a first install.</summary>
-    protected static void Launch(bool fresh = true, bool android = false)
+    protected static void Launch(bool fresh = true, bool android = false, float seconds = 1.1f)
     {
         if (fresh)
             PlayerPrefs.DeleteAll();
@@ -19,7 +19,7 @@ public abstract class SceneTest
             typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Host.Launch(android);
         UnityEngine.Random.InitState(7);
-        Host.Wait(1.1f);
+        Host.Wait(seconds);
     }
 
     protected static void Run(params string[] commands)
