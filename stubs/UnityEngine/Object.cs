@@ -25,18 +25,11 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o != null;
 
-        /// <summary>Copies the object with copies of its components and children; references
-        /// inside the copy point at the copied parts.</summary>
+        /// <summary>Copies the object with copies of its components and children.</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            GameObject copy = Copy(source, null, map);
-            foreach (Component component in map.Values.OfType<Component>())
-                for (Type type = component.GetType(); type != typeof(Component); type = type.BaseType)
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (field.GetValue(component) is Object value && map.TryGetValue(value, out Object mapped))
-                            field.SetValue(component, mapped);
+            GameObject copy = Copy(original as GameObject ?? ((Component)(Object)original).gameObject, null, map);
             Engine.Refresh(copy);
             return (T)map[original];
         }
@@ -61,8 +54,6 @@ namespace UnityEngine
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
             copy.transform.localScale = source.transform.localScale;
-            if (source.transform is RectTransform rect)
-                ((RectTransform)copy.transform).sizeDelta = rect.sizeDelta;
             foreach (Transform child in source.transform.children)
                 Copy(child.gameObject, copy.transform, map);
             return copy;
@@ -135,7 +126,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
