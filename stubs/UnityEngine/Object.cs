@@ -118,8 +118,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-        public bool CompareTag(string tag) => this.tag == tag;
     }
 
     public class Component : Object
