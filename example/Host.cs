@@ -83,6 +83,9 @@ namespace Example
                 case "release":
                     Input.SetPointer(Input.mousePosition, false);
                     break;
+                case "cancel":
+                    Input.CancelTouch();
+                    break;
                 case "tilt":
                     Input.acceleration = new Vector3(numbers[0], numbers[1], 0);
                     break;

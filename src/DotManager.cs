@@ -145,6 +145,10 @@ public class DotManager : Singleton<DotManager> {
 	}
 
 	IEnumerator showOnePlayDotCoroutine (string phaseName) {
+		while (hidePlayDotCoroutineCheck != null) {
+			yield return null;
+		}
+
 		DotInfo dotInfo = new DotInfo ();
 		
 		// These indices are tied to the order of playDots in the inspector; reordering that array
@@ -310,8 +314,8 @@ public class DotManager : Singleton<DotManager> {
 	}
 	
 	/// <summary>
-	/// Fisher-Yates style shuffle of 0..size-1. Random.Range(0, i) excludes i, so an element never
-	/// stays in place at its own step. For size 0 or 1 the array is returned unshuffled.
+	/// Fisher-Yates shuffle of 0..size-1. Random.Range(0, i + 1) can pick i itself, so an element
+	/// may stay in place at its own step. For size 0 or 1 the array is returned unshuffled.
 	/// </summary>
 	int[] generateRandomIndexArray (int size) {
 		int[] indexArray = new int[size];
@@ -321,7 +325,7 @@ public class DotManager : Singleton<DotManager> {
 		}
 		
 		for (int i = size - 1; i > 0; i--) {
-			int indexToSwap = Random.Range(0, i);
+			int indexToSwap = Random.Range(0, i + 1);
 			int temp = indexArray[i];
 			indexArray[i] = indexArray[indexToSwap];
 			indexArray[indexToSwap] = temp;

@@ -49,10 +49,12 @@ public class GMAds : MonoBehaviour {
 	IEnumerator _showInterstitialAd (float startDelay) {
 		yield return new WaitForSeconds(startDelay);
 		
-		// If no ad has finished loading by then, nothing is shown and the request is not repeated
-		// here.
+		// If no ad has finished loading by then, nothing is shown and the request is made again.
 		if (interstitialAd.IsLoaded()) {
 			interstitialAd.Show();
+		}
+		else {
+			requestInterstitialAd ();
 		}
 	}
 	

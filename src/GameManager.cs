@@ -111,7 +111,7 @@ public class GameManager : Singleton<GameManager> {
 			// Time is stored as integer ten-thousandths of a second: 12.34567 s rounds to 12.3457
 			// and becomes 123457. An int holds up to about 214748 seconds.
 			double surVivalTimeSeconds = Math.Round (SurvivalTime, 4);
-			int surVivalTime = (int)(surVivalTimeSeconds * 10000);
+			int surVivalTime = (int)Math.Round (surVivalTimeSeconds * 10000);
 
 			string resultText1 = string.Empty;
 			string resultText2 = string.Empty;

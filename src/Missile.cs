@@ -71,7 +71,7 @@ public class Missile : MonoBehaviour {
         while (lifetime < startLifetime) {
             yield return null;
             lifetime += Time.deltaTime;
-            Quaternion toRotation = Quaternion.FromToRotation(transform.forward, target.position - transform.position);
+            Quaternion toRotation = Quaternion.FromToRotation(transform.forward, target.position - transform.position) * transform.rotation;
             // rotationSpeed is used as a per-frame blend fraction from 0 to 1. A value of 1 turns
             // fully toward the target in a single frame.
             transform.rotation = Quaternion.Lerp(transform.rotation, toRotation, rotationSpeed);

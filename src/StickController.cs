@@ -135,7 +135,7 @@ public class StickController : MonoBehaviour {
                 stickBase.transform.position = touchRawPosition;
                 stick.SetActive(true);
                 stickBase.SetActive(true);
-            } else if (touch.phase == TouchPhase.Ended) {
+            } else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                 touchBegin = false;
                 stick.SetActive(false);
                 stickBase.SetActive(false);
@@ -190,7 +190,7 @@ public class StickController : MonoBehaviour {
             if (touch.phase == TouchPhase.Began) {
                 touchBegin = true;
                 prevDragPosition = Camera.main.ScreenToWorldPoint(touch.position);
-            } else if (touch.phase == TouchPhase.Ended) {
+            } else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                 touchBegin = false;
             } else {
                 Vector2 rawPosition = Camera.main.ScreenToWorldPoint(touch.position);

@@ -175,7 +175,7 @@ public class UIManager : Singleton<UIManager>
         UnityAds.ShowAd(showresult => {
             buffSelectionUIAnimator.SetBool("FadeIn", false);
             playUIAnimator.SetBool("FadeIn", true);
-            Singleton<Player>.Instance.buffPlayer(true);
+            Singleton<Player>.Instance.buffPlayer(showresult == ShowResult.Finished);
             Singleton<GameManager>.Instance.startGame();
         });
     }

@@ -50,6 +50,27 @@ public class ControlTests : SceneTest
     }
 
     [Fact]
+    public void CancelledTouchStopsTheStickAndTheDrag()
+    {
+        Launch(android: true);
+        StartPractice();
+        Run("press 540 960", "move 740 960", "cancel");
+        Assert.False(Find("Stick").activeSelf);
+        float x = PlayerAt.x;
+        Run("wait 0.2");
+        Assert.Equal(x, PlayerAt.x);
+
+        Launch(android: true);
+        StartPractice("stickControllerButton", "stickControllerControlModeButton", "stickControllerOKButton");
+        Run("press 540 960", "move 560 960");
+        Input.SetPointer(new Vector2(580, 960), true);
+        Run("cancel");
+        x = PlayerAt.x;
+        Run("wait 0.2");
+        Assert.Equal(x, PlayerAt.x);
+    }
+
+    [Fact]
     public void PlayerStaysOnScreenByHalfItsSize()
     {
         Launch();

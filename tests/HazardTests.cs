@@ -21,8 +21,8 @@ public class HazardTests : SceneTest
         Practice("Missile");
         Run("wait 0.9");
         Assert.Equal(4, At("Missile Head").y);
-        Run("wait 2.5");
-        Assert.True(At("Missile Head").y < 1.5f);
+        Run("wait 0.5");
+        Assert.Equal(2.8f, At("Missile Head").y, 1);
         Run("wait 1");
         Assert.True(Find("Missile Explosion").activeSelf);
         Assert.False(Find("Missile Head").GetComponent<CircleCollider2D>().enabled);
@@ -34,7 +34,7 @@ public class HazardTests : SceneTest
     {
         Launch();
         Practice("Missile");
-        Run("press 540 960", "move 740 760", "wait 4.9");
+        Run("press 540 960", "move 740 760", "wait 2.9");
         Assert.False(Find("Missile Explosion").activeSelf);
         Run("wait 0.2");
         Assert.True(Find("Missile Explosion").activeSelf);

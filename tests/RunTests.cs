@@ -95,7 +95,10 @@ public class RunTests : SceneTest
         Assert.False(Achieved("Rain"));
         Assert.Equal("GAME OVER / killed by Rain", Result);
 
-        Run("restartButton", "wait 1", "practiceModeButton", "phaseSelectButton Infinite", "buffSelectionNoButton", "hit");
+        Run("restartButton", "practiceModeButton", "phaseSelectButton Infinite", "buffSelectionNoButton", "wait 1");
+        Assert.True(Find("Infinite").activeSelf);
+        Assert.False(Find("Rain").activeSelf);
+        Run("hit");
         Assert.Equal("PHASE CLEAR / Nice!", Result);
         Assert.Equal(0, PlayerPrefs.GetInt("SurvivalTime"));
     }

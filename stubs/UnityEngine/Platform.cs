@@ -139,6 +139,7 @@ namespace UnityEngine
         Moved,
         Stationary,
         Ended,
+        Canceled,
     }
 
     public struct Touch
@@ -156,7 +157,7 @@ namespace UnityEngine
     /// accelerometer and key presses.</summary>
     public static class Input
     {
-        static bool down, wasDown;
+        static bool down, wasDown, canceled;
         static Vector2 pointer, lastPointer;
         static Touch touch;
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
@@ -180,6 +181,13 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => pressed.Add(key);
 
+        /// <summary>The system takes the touch away: the pointer goes up, the touch ends as Canceled.</summary>
+        public static void CancelTouch()
+        {
+            down = false;
+            canceled = true;
+        }
+
         internal static void BeginFrame()
         {
             keysDown.Clear();
@@ -189,16 +197,17 @@ namespace UnityEngine
             touch = new Touch
             {
                 position = pointer,
-                phase = !wasDown ? TouchPhase.Began : !down ? TouchPhase.Ended
+                phase = !wasDown ? TouchPhase.Began : canceled ? TouchPhase.Canceled : !down ? TouchPhase.Ended
                     : pointer.x == lastPointer.x && pointer.y == lastPointer.y ? TouchPhase.Stationary : TouchPhase.Moved,
             };
             wasDown = down;
+            canceled = false;
             lastPointer = pointer;
         }
 
         internal static void Reset()
         {
-            down = wasDown = false;
+            down = wasDown = canceled = false;
             pressed.Clear();
             keysDown.Clear();
             touchCount = 0;
