@@ -110,8 +110,8 @@ public class GameManager : Singleton<GameManager> {
 
 			// Time is stored as integer ten-thousandths of a second: 12.34567 s rounds to 12.3457
 			// and becomes 123457. An int holds up to about 214748 seconds.
-			double surVivalTimeSeconds = Math.Round (SurvivalTime, 4);
-			int surVivalTime = (int)Math.Round (surVivalTimeSeconds * 10000);
+			double survivalTimeSeconds = Math.Round (SurvivalTime, 4);
+			int survivalTime = (int)Math.Round (survivalTimeSeconds * 10000);
 
 			string resultText1 = string.Empty;
 			string resultText2 = string.Empty;
@@ -131,14 +131,14 @@ public class GameManager : Singleton<GameManager> {
 						resultText2 = "killed by " + Singleton<DotManager>.Instance.CurrentPhaseName;
 					}
 				
-					GPGS.postingScoreToLeaderboard (surVivalTime);
+					GPGS.postingScoreToLeaderboard (survivalTime);
 				
-					survivalTimeText = (surVivalTime / 10000d).ToString ("0.0000");
+					survivalTimeText = (survivalTime / 10000d).ToString ("0.0000");
 					
 					// A strictly greater time is a new best; it is saved at once and drawn in
 					// yellow.
-					if (surVivalTime > PlayerPrefs.GetInt ("SurvivalTime", 0)) {
-						PlayerPrefs.SetInt ("SurvivalTime", surVivalTime);
+					if (survivalTime > PlayerPrefs.GetInt ("SurvivalTime", 0)) {
+						PlayerPrefs.SetInt ("SurvivalTime", survivalTime);
 						PlayerPrefs.Save ();
 						
 						survivalTimeTextColor = Color.yellow;
@@ -165,7 +165,7 @@ public class GameManager : Singleton<GameManager> {
 						}
 					}
 
-					survivalTimeText = (surVivalTime / 10000d).ToString ("0.0000");
+					survivalTimeText = (survivalTime / 10000d).ToString ("0.0000");
 					survivalTimeTextColor = Color.white;
 
 					break;

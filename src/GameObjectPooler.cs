@@ -22,7 +22,7 @@ public class GameObjectPooler : MonoBehaviour {
 		pooledObjects = new List<GameObject> ();
 
 		for (int i = 0; i < pooledAmount; i++) {
-			GameObject obj = Instantiate (pooledObject) as GameObject;
+			GameObject obj = Instantiate (pooledObject);
 			obj.SetActive (false);
 			obj.transform.SetParent (transform);
 			obj.transform.localScale = Vector3.one;
@@ -41,7 +41,7 @@ public class GameObjectPooler : MonoBehaviour {
 		// When every object is in use the pool adds one more, or returns null if willGrow is
 		// false, so callers must handle null.
 		if (willGrow) {
-			GameObject obj = Instantiate (pooledObject) as GameObject;
+			GameObject obj = Instantiate (pooledObject);
 			obj.SetActive (false);
 			obj.transform.SetParent (transform);
 			obj.transform.localScale = Vector3.one;
