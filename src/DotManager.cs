@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using DotDodge;
 
 /// <summary>
 /// Picks a random title dot on wake, runs a shuffled sequence of timed play phases ending in the
@@ -341,112 +342,112 @@ public class DotManager : Singleton<DotManager> {
 	void unlockPhaseAchievement (string phaseName) {
 		switch (phaseName) {
 			case "Rain":
-				GPGS.unlockingAchievement("ACHIEVEMENT_RAIN_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_rain);
 				break;
 			case "Snow":
-				GPGS.unlockingAchievement("ACHIEVEMENT_SNOW_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_snow);
 				break;
 			case "Hail":
-				GPGS.unlockingAchievement("ACHIEVEMENT_HAIL_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_hail);
 				break;
 			case "Flower":
-				GPGS.unlockingAchievement("ACHIEVEMENT_FLOWER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_flower);
 				break;
 			case "Sprinkler":
-				GPGS.unlockingAchievement("ACHIEVEMENT_SPRINKLER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_sprinkler);
 				break;
 			case "Laser":
-				GPGS.unlockingAchievement("ACHIEVEMENT_LASER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_laser);
 				break;
 			case "Wave":
-				GPGS.unlockingAchievement("ACHIEVEMENT_WAVE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_wave);
 				break;
 			case "Star":
-				GPGS.unlockingAchievement("ACHIEVEMENT_STAR_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_star);
 				break;
 			case "Missile":
-				GPGS.unlockingAchievement("ACHIEVEMENT_MISSILE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_missile);
 				break;
 			case "Heavy Machine Gun":
-				GPGS.unlockingAchievement("ACHIEVEMENT_HEAVY_MACHINE_GUN_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_heavy_machine_gun);
 				break;
 			case "Grenade":
-				GPGS.unlockingAchievement("ACHIEVEMENT_GRENADE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_grenade);
 				break;
 			case "Bubble":
-				GPGS.unlockingAchievement("ACHIEVEMENT_BUBBLE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_bubble);
 				break;
 			case "Hypnosis":
-				GPGS.unlockingAchievement("ACHIEVEMENT_HYPNOSIS_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_hypnosis);
 				break;
 			case "Clone":
-				GPGS.unlockingAchievement("ACHIEVEMENT_CLONE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_clone);
 				break;
 			case "Leaf":
-				GPGS.unlockingAchievement("ACHIEVEMENT_LEAF_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_leaf);
 				break;
 			case "Maze":
-				GPGS.unlockingAchievement("ACHIEVEMENT_MAZE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_maze);
 				break;
 			case "Pollen":
-				GPGS.unlockingAchievement("ACHIEVEMENT_POLLEN_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_pollen);
 				break;
 			case "Firework":
-				GPGS.unlockingAchievement("ACHIEVEMENT_FIREWORK_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_firework);
 				break;
 			case "Falling":
-				GPGS.unlockingAchievement("ACHIEVEMENT_FALLING_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_falling);
 				break;
 			case "Circle":
-				GPGS.unlockingAchievement("ACHIEVEMENT_CIRCLE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_circle);
 				break;
 			case "Compression":
-				GPGS.unlockingAchievement("ACHIEVEMENT_COMPRESSION_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_compression);
 				break;
 			case "Expressway":
-				GPGS.unlockingAchievement("ACHIEVEMENT_EXPRESSWAY_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_expressway);
 				break;
 			case "Torpedo":
-				GPGS.unlockingAchievement("ACHIEVEMENT_TORPEDO_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_torpedo);
 				break;
 			case "Slime":
-				GPGS.unlockingAchievement("ACHIEVEMENT_SLIME_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_slime);
 				break;
 			case "Plasma Beam":
-				GPGS.unlockingAchievement("ACHIEVEMENT_PLASMA_BEAM_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_plasma_beam);
 				break;
 			case "Laser Cutter":
-				GPGS.unlockingAchievement("ACHIEVEMENT_LASER_CUTTER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_laser_cutter);
 				break;
 			case "Laser Beam":
-				GPGS.unlockingAchievement("ACHIEVEMENT_LASER_BEAM_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_laser_beam);
 				break;
 			case "Laser Reflection":
-				GPGS.unlockingAchievement("ACHIEVEMENT_LASER_REFLECTION_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_laser_reflection);
 				break;
 			case "Tornado":
-				GPGS.unlockingAchievement("ACHIEVEMENT_TORNADO_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_tornado);
 				break;
 			case "Iron Ball":
-				GPGS.unlockingAchievement("ACHIEVEMENT_IRON_BALL_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_iron_ball);
 				break;
 			case "Sword":
-				GPGS.unlockingAchievement("ACHIEVEMENT_SWORD_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_sword);
 				break;
 			case "Sniper":
-				GPGS.unlockingAchievement("ACHIEVEMENT_SNIPER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_sniper);
 				break;
 			case "Arrow":
-				GPGS.unlockingAchievement("ACHIEVEMENT_ARROW_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_arrow);
 				break;
 			case "Meteor":
-				GPGS.unlockingAchievement("ACHIEVEMENT_METEOR_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_meteor);
 				break;
 			case "Hunger":
-				GPGS.unlockingAchievement("ACHIEVEMENT_HUNGER_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_hunger);
 				break;
 			case "Hellfire Missile":
-				GPGS.unlockingAchievement("ACHIEVEMENT_HELLFIRE_MISSILE_ID");
+				GPGS.unlockingAchievement(GPGSIDs.achievement_hellfire_missile);
 				break;
 		}
 	}
