@@ -113,22 +113,22 @@ public class GameManager : Singleton<GameManager> {
 			double survivalTimeSeconds = Math.Round (SurvivalTime, 4);
 			int survivalTime = (int)Math.Round (survivalTimeSeconds * 10000);
 
-			string resultText1 = string.Empty;
-			string resultText2 = string.Empty;
+			string gameOverText = string.Empty;
+			string killedByText = string.Empty;
 			string survivalTimeText = string.Empty;
 			Color survivalTimeTextColor = Color.white;
 
 			switch (gameMode) {
 				case GameMode.Challenge:
 					if (Singleton<DotManager>.Instance.CurrentPhaseName.Equals ("Infinite")) {
-						resultText1 = "GAME CLEAR";
-						resultText2 = "Perfect!";
+						gameOverText = "GAME CLEAR";
+						killedByText = "Perfect!";
 					
 						GPGS.unlockingAchievement ("ACHIEVEMENT_INFINITE_ID");
 					}
 					else {
-						resultText1 = "GAME OVER";
-						resultText2 = "killed by " + Singleton<DotManager>.Instance.CurrentPhaseName;
+						gameOverText = "GAME OVER";
+						killedByText = "killed by " + Singleton<DotManager>.Instance.CurrentPhaseName;
 					}
 				
 					GPGS.postingScoreToLeaderboard (survivalTime);
@@ -150,18 +150,18 @@ public class GameManager : Singleton<GameManager> {
 					break;
 				case GameMode.Practice:
 					if (clearPracticeMode) {
-						resultText1 = "PHASE CLEAR";
-						resultText2 = "Nice!";
+						gameOverText = "PHASE CLEAR";
+						killedByText = "Nice!";
 					}
 					else {
 						// In practice, ending during these two phases still counts as a clear.
 						if (Singleton<DotManager>.Instance.CurrentPhaseName.Equals ("Hunger") || Singleton<DotManager>.Instance.CurrentPhaseName.Equals ("Infinite")) {
-							resultText1 = "PHASE CLEAR";
-							resultText2 = "Nice!";
+							gameOverText = "PHASE CLEAR";
+							killedByText = "Nice!";
 						}
 						else {
-							resultText1 = "GAME OVER";
-							resultText2 = "killed by " + Singleton<DotManager>.Instance.CurrentPhaseName;
+							gameOverText = "GAME OVER";
+							killedByText = "killed by " + Singleton<DotManager>.Instance.CurrentPhaseName;
 						}
 					}
 
@@ -171,7 +171,7 @@ public class GameManager : Singleton<GameManager> {
 					break;
 			}
 			
-			Singleton<UIManager>.Instance.showResultUI (resultText1, resultText2, survivalTimeText, survivalTimeTextColor);
+			Singleton<UIManager>.Instance.showResultUI (gameOverText, killedByText, survivalTimeText, survivalTimeTextColor);
 		}
 	}
 	
